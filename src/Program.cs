@@ -9,6 +9,11 @@ namespace GuessNumber
     {
         static void Main(string[] args)
         {
+            if(args.Length == 0)
+            {
+                Console.WriteLine("Usage: GuessNumber <player>");
+                return;
+            }
             BuildScript(args[0]);
         }
 
@@ -34,9 +39,9 @@ namespace GuessNumber
             tmpl = tmpl.Replace("[$$player$$]", playerName);
 
             var bat = new StringBuilder();
-            // The batch changes into the output folder because the runner lines use bare file
-            // names.
-            bat.AppendLine("cd " + outputDir);
+            // The batch changes into the output folder, drive included, because the runner lines
+            // use bare file names.
+            bat.AppendLine("cd /d " + outputDir);
             for(int i = 1; i <= 6; i++)
             {
                 File.WriteAllText(

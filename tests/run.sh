@@ -13,7 +13,7 @@ dotnet run --project src --no-build -- ann || fail "first run"
 dotnet run --project src --no-build -- ann || fail "second run for the same player"
 code=$(cat src/CFFQuestion.txt "$bin/ann.txt")
 want=${code//'[$$player$$]'/ann}
-bat="cd $out"
+bat="cd /d $out"
 for i in 1 2 3 4 5 6; do
   [ "$(cat "$out/ann-Test$i.cs")" = "${want//'[$$testSet$$]'/$i}" ] || fail "ann-Test$i.cs"
   bat+=$'\n'"MiniCSharpLab14 /batch /cs:ann-Test$i.cs /out:CFF-ann-$i.log /overwrite /timeout:10800"
@@ -23,4 +23,5 @@ cmp -s stubs/MiniCSharpLab14.exe "$out/MiniCSharpLab14.exe" || fail "runner copy
 
 [ "$(dotnet run --project src --no-build -- nobody)" = "Can't find nobody.txt!" ] || fail "missing player message"
 [ ! -e "$bin/nobody" ] || fail "missing player wrote a folder"
+[ "$(dotnet run --project src --no-build 2>&1)" = "Usage: GuessNumber <player>" ] || fail "usage message"
 echo "all checks passed"
